@@ -1313,14 +1313,13 @@ namespace Produire.CodeDom
 		}
 		
 		void GenerateComment(CodeComment e) {
-			StringUtils.ConvertToCommentEscapeCodes(e.Text);
 			if (e.DocComment) {
 				iOutput.Write("/// ");
 			}
 			else {
 				iOutput.Write("// ");
 			}
-			iOutput.WriteLine(e.Text);		
+			iOutput.WriteLine(StringUtils.ConvertToCommentEscapeCodes(e.Text));		
 		}
 		
 		void GenerateLinePragmaStart(CodeLinePragma e) {
