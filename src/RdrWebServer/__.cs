@@ -167,9 +167,10 @@ namespace RdrWebServer
 			get 
 			{
 				List<string> buff = new List<string>();
-				foreach( HttpCookie cookie in request.Cookies ) 
+				// The collection enumerates its cookies' names.
+				foreach( string name in request.Cookies ) 
 				{
-					buff.Add( cookie.Name );
+					buff.Add( name );
 				}
 				return buff.ToArray();
 			}
