@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace RdrTests
+{
+	/// <summary>example/request.aspx answers one "name: value" line for each thing it reads.</summary>
+	[Collection( "site" )]
+	public class RequestTests
+	{
+		Site site;
+
+		public RequestTests( Site site )
+		{
+			this.site = site;
+		}
+
+		[Fact]
+		public async Task ArgumentsComeFromTheQueryThenTheBodyElseNothing()
+		{
+			var both = await Request( "request.aspx?k=query&a=1", "k=body&z=2" );
+			Assert.Equal( "query", Value( both, "引数k" ) );
+			Assert.Equal( "k,z,a", Value( both, "引数一覧" ) );
+
+			Assert.Equal( "body", Value( await Request( "request.aspx", "k=body" ), "引数k" ) );
+			Assert.Equal( "", Value( await Request( "request.aspx?a=1" ), "引数k" ) );
+		}
+
+		[Fact]
+		public async Task HeadersAreReadByNameAndListed()
+		{
+			var page = await Request( "request.aspx", headers: new[] { "X-Note", "sent note" } );
+			Assert.Equal( "sent note", Value( page, "ヘッダX-Note" ) );
+			Assert.Contains( "X-Note", Value( page, "ヘッダ一覧" ).Split( ',' ) );
+		}
+
+		[Fact]
+		public async Task CookiesAreReadByNameAndListedAndAMissingOneIsNothing()
+		{
+			var page = await Request( "request.aspx", cookies: new[] { new Cookie( "k", "sent" ), new Cookie( "other", "o" ) } );
+			Assert.Equal( "sent", Value( page, "クッキーk" ) );
+			Assert.Equal( new[] { "k", "other" }, Value( page, "クッキー一覧" ).Split( ',' ).OrderBy( n => n ) );
+
+			var none = await Request( "request.aspx" );
+			Assert.Equal( "", Value( none, "クッキーk" ) );
+			Assert.Equal( "", Value( none, "クッキー一覧" ) );
+		}
+
+		[Fact]
+		public async Task RequestDetailsComeFromWhatWasSent()
+		{
+			var page = await Request( "request.aspx?x=1", "a=b", new[] { "Referer", "http://example.test/from", "User-Agent", "rdr-test" }, charset: "shift_jis" );
+			Assert.Equal( "http://example.test/from", Value( page, "参照元" ) );
+			Assert.Equal( "rdr-test", Value( page, "ユーザエージェント" ) );
+			Assert.Equal( "127.0.0.1", Value( page, "IPアドレス" ) );
+			Assert.EndsWith( "/request.aspx?x=1", Value( page, "要求アドレス" ) );
+			Assert.Equal( "?x=1", Value( page, "クエリ" ) );
+			Assert.Equal( "POST", Value( page, "HTTPメソッド" ) );
+			Assert.Equal( "shift_jis", Value( page, "エンコード" ) );
+
+			var plain = await Request( "request.aspx" );
+			Assert.Equal( "", Value( plain, "参照元" ) );
+			Assert.Equal( "GET", Value( plain, "HTTPメソッド" ) );
+		}
+
+		/// <summary>A GET, or a POST of a urlencoded body; headers go as name, value pairs.</summary>
+		async Task<string> Request( string path, string body = null, string[] headers = null, Cookie[] cookies = null, string charset = "utf-8" )
+		{
+			var jar = new CookieContainer();
+			foreach( var cookie in cookies ?? new Cookie[0] )
+				jar.Add( site.Url( "" ), cookie );
+			var request = new HttpRequestMessage( body == null ? HttpMethod.Get : HttpMethod.Post, site.Url( path ) );
+			if( body != null )
+				request.Content = new StringContent( body, System.Text.Encoding.ASCII, "application/x-www-form-urlencoded" ) { Headers = { ContentType = { CharSet = charset } } };
+			for( int i = 0; headers != null && i < headers.Length; i += 2 )
+				request.Headers.TryAddWithoutValidation( headers[i], headers[i + 1] );
+			var response = await site.Client( jar ).SendAsync( request );
+			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
+			return await response.Content.ReadAsStringAsync();
+		}
+
+		static string Value( string page, string name )
+		{
+			return page.Split( '\n' ).Single( line => line.StartsWith( name + ": ", StringComparison.Ordinal ) ).Substring( name.Length + 2 ).TrimEnd( '\r' );
+		}
+	}
+}
