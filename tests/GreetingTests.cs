@@ -17,12 +17,11 @@ namespace RdrTests
 		[Fact]
 		public async Task IndexGreetsTheNameItIsGivenAndAnswersWithoutOne()
 		{
-			var client = site.Client();
-			var named = await client.GetStringAsync( site.Url( "index.aspx?name=" + WebUtility.UrlEncode( "花子" ) ) );
+			var named = await ( await site.Send( "index.aspx?name=" + WebUtility.UrlEncode( "花子" ) ) ).Content.ReadAsStringAsync();
 			Assert.Contains( "こんにちは、花子さん。", named );
 			Assert.Contains( "名前: 花子", named );
 
-			var response = await client.GetAsync( site.Url( "index.aspx" ) );
+			var response = await site.Send( "index.aspx" );
 			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
 			Assert.Contains( "こんにちは、さん。", await response.Content.ReadAsStringAsync() );
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -66,18 +65,9 @@ namespace RdrTests
 			Assert.Equal( "GET", Value( plain, "HTTPメソッド" ) );
 		}
 
-		/// <summary>A GET, or a POST of a urlencoded body; headers go as name, value pairs.</summary>
 		async Task<string> Request( string path, string body = null, string[] headers = null, Cookie[] cookies = null, string charset = "utf-8" )
 		{
-			var jar = new CookieContainer();
-			foreach( var cookie in cookies ?? new Cookie[0] )
-				jar.Add( site.Url( "" ), cookie );
-			var request = new HttpRequestMessage( body == null ? HttpMethod.Get : HttpMethod.Post, site.Url( path ) );
-			if( body != null )
-				request.Content = new StringContent( body, System.Text.Encoding.ASCII, "application/x-www-form-urlencoded" ) { Headers = { ContentType = { CharSet = charset } } };
-			for( int i = 0; headers != null && i < headers.Length; i += 2 )
-				request.Headers.TryAddWithoutValidation( headers[i], headers[i + 1] );
-			var response = await site.Client( jar ).SendAsync( request );
+			var response = await site.Send( path, body, headers, site.Cookies( cookies ?? new Cookie[0] ), charset );
 			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
 			return await response.Content.ReadAsStringAsync();
 		}

@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace RdrTests
@@ -18,12 +20,14 @@ namespace RdrTests
 		Process process;
 		int port = FreePort();
 
+		public string Root { get; private set; }
+
 		public Site()
 		{
-			var root = AppDomain.CurrentDomain.BaseDirectory;
-			while( !File.Exists( Path.Combine( root, "run-site" ) ) )
-				root = Path.GetDirectoryName( root.TrimEnd( '/' ) );
-			var start = new ProcessStartInfo( Path.Combine( root, "run-site" ) ) { UseShellExecute = false };
+			Root = AppDomain.CurrentDomain.BaseDirectory;
+			while( !File.Exists( Path.Combine( Root, "run-site" ) ) )
+				Root = Path.GetDirectoryName( Root.TrimEnd( '/' ) );
+			var start = new ProcessStartInfo( Path.Combine( Root, "run-site" ) ) { UseShellExecute = false };
 			start.EnvironmentVariables["PORT"] = port.ToString();
 			start.EnvironmentVariables["FASTCGI_PORT"] = FreePort().ToString();
 			process = Process.Start( start );
@@ -39,11 +43,27 @@ namespace RdrTests
 			return new Uri( "http://127.0.0.1:" + port + "/" + path );
 		}
 
-		/// <summary>A client that keeps its own cookie jar and does not follow redirects.</summary>
-		public HttpClient Client( CookieContainer cookies = null )
+		/// <summary>
+		/// A GET, or a POST of a urlencoded body, with headers as name, value pairs, through a
+		/// client that keeps the given cookie jar and does not follow redirects.
+		/// </summary>
+		public Task<HttpResponseMessage> Send( string path, string body = null, string[] headers = null, CookieContainer cookies = null, string charset = "utf-8" )
 		{
+			var request = new HttpRequestMessage( body == null ? HttpMethod.Get : HttpMethod.Post, Url( path ) );
+			if( body != null )
+				request.Content = new StringContent( body, Encoding.ASCII, "application/x-www-form-urlencoded" ) { Headers = { ContentType = { CharSet = charset } } };
+			for( int i = 0; headers != null && i < headers.Length; i += 2 )
+				request.Headers.TryAddWithoutValidation( headers[i], headers[i + 1] );
 			var handler = new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = cookies ?? new CookieContainer() };
-			return new HttpClient( handler ) { Timeout = TimeSpan.FromMinutes( 3 ) };
+			return new HttpClient( handler ) { Timeout = TimeSpan.FromMinutes( 3 ) }.SendAsync( request );
+		}
+
+		public CookieContainer Cookies( params Cookie[] cookies )
+		{
+			var jar = new CookieContainer();
+			foreach( var cookie in cookies )
+				jar.Add( Url( "" ), cookie );
+			return jar;
 		}
 
 		public void Dispose()
