@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
@@ -21,48 +20,48 @@ namespace RdrTests
 		public async Task ArgumentsComeFromTheQueryThenTheBodyElseNothing()
 		{
 			var both = await Request( "request.aspx?k=query&a=1", "k=body&z=2" );
-			Assert.Equal( "query", Value( both, "引数k" ) );
-			Assert.Equal( "k,z,a", Value( both, "引数一覧" ) );
+			Assert.Equal( "query", Site.Value( both, "引数k" ) );
+			Assert.Equal( "k,z,a", Site.Value( both, "引数一覧" ) );
 
-			Assert.Equal( "body", Value( await Request( "request.aspx", "k=body" ), "引数k" ) );
-			Assert.Equal( "", Value( await Request( "request.aspx?a=1" ), "引数k" ) );
+			Assert.Equal( "body", Site.Value( await Request( "request.aspx", "k=body" ), "引数k" ) );
+			Assert.Equal( "", Site.Value( await Request( "request.aspx?a=1" ), "引数k" ) );
 		}
 
 		[Fact]
 		public async Task HeadersAreReadByNameAndListed()
 		{
 			var page = await Request( "request.aspx", headers: new[] { "X-Note", "sent note" } );
-			Assert.Equal( "sent note", Value( page, "ヘッダX-Note" ) );
-			Assert.Contains( "X-Note", Value( page, "ヘッダ一覧" ).Split( ',' ) );
+			Assert.Equal( "sent note", Site.Value( page, "ヘッダX-Note" ) );
+			Assert.Contains( "X-Note", Site.Value( page, "ヘッダ一覧" ).Split( ',' ) );
 		}
 
 		[Fact]
 		public async Task CookiesAreReadByNameAndListedAndAMissingOneIsNothing()
 		{
 			var page = await Request( "request.aspx", cookies: new[] { new Cookie( "k", "sent" ), new Cookie( "other", "o" ) } );
-			Assert.Equal( "sent", Value( page, "クッキーk" ) );
-			Assert.Equal( new[] { "k", "other" }, Value( page, "クッキー一覧" ).Split( ',' ).OrderBy( n => n ) );
+			Assert.Equal( "sent", Site.Value( page, "クッキーk" ) );
+			Assert.Equal( new[] { "k", "other" }, Site.Value( page, "クッキー一覧" ).Split( ',' ).OrderBy( n => n ) );
 
 			var none = await Request( "request.aspx" );
-			Assert.Equal( "", Value( none, "クッキーk" ) );
-			Assert.Equal( "", Value( none, "クッキー一覧" ) );
+			Assert.Equal( "", Site.Value( none, "クッキーk" ) );
+			Assert.Equal( "", Site.Value( none, "クッキー一覧" ) );
 		}
 
 		[Fact]
 		public async Task RequestDetailsComeFromWhatWasSent()
 		{
 			var page = await Request( "request.aspx?x=1", "a=b", new[] { "Referer", "http://example.test/from", "User-Agent", "rdr-test" }, charset: "shift_jis" );
-			Assert.Equal( "http://example.test/from", Value( page, "参照元" ) );
-			Assert.Equal( "rdr-test", Value( page, "ユーザエージェント" ) );
-			Assert.Equal( "127.0.0.1", Value( page, "IPアドレス" ) );
-			Assert.EndsWith( "/request.aspx?x=1", Value( page, "要求アドレス" ) );
-			Assert.Equal( "?x=1", Value( page, "クエリ" ) );
-			Assert.Equal( "POST", Value( page, "HTTPメソッド" ) );
-			Assert.Equal( "shift_jis", Value( page, "エンコード" ) );
+			Assert.Equal( "http://example.test/from", Site.Value( page, "参照元" ) );
+			Assert.Equal( "rdr-test", Site.Value( page, "ユーザエージェント" ) );
+			Assert.Equal( "127.0.0.1", Site.Value( page, "IPアドレス" ) );
+			Assert.EndsWith( "/request.aspx?x=1", Site.Value( page, "要求アドレス" ) );
+			Assert.Equal( "?x=1", Site.Value( page, "クエリ" ) );
+			Assert.Equal( "POST", Site.Value( page, "HTTPメソッド" ) );
+			Assert.Equal( "shift_jis", Site.Value( page, "エンコード" ) );
 
 			var plain = await Request( "request.aspx" );
-			Assert.Equal( "", Value( plain, "参照元" ) );
-			Assert.Equal( "GET", Value( plain, "HTTPメソッド" ) );
+			Assert.Equal( "", Site.Value( plain, "参照元" ) );
+			Assert.Equal( "GET", Site.Value( plain, "HTTPメソッド" ) );
 		}
 
 		async Task<string> Request( string path, string body = null, string[] headers = null, Cookie[] cookies = null, string charset = "utf-8" )
@@ -70,11 +69,6 @@ namespace RdrTests
 			var response = await site.Send( path, body, headers, site.Cookies( cookies ?? new Cookie[0] ), charset );
 			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
 			return await response.Content.ReadAsStringAsync();
-		}
-
-		static string Value( string page, string name )
-		{
-			return page.Split( '\n' ).Single( line => line.StartsWith( name + ": ", StringComparison.Ordinal ) ).Substring( name.Length + 2 ).TrimEnd( '\r' );
 		}
 	}
 }

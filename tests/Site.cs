@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -64,6 +65,12 @@ namespace RdrTests
 			foreach( var cookie in cookies )
 				jar.Add( Url( "" ), cookie );
 			return jar;
+		}
+
+		/// <summary>The value of a page's "name: value" line.</summary>
+		public static string Value( string page, string name )
+		{
+			return page.Split( '\n' ).Single( line => line.StartsWith( name + ": ", StringComparison.Ordinal ) ).Substring( name.Length + 2 ).TrimEnd( '\r' );
 		}
 
 		public void Dispose()
