@@ -1,0 +1,3 @@
+<%@ Page Language="rdr" %>
+<% 応答としてセッション項目をクリアする %>
+Cleared.
