@@ -222,7 +222,7 @@ namespace Produire
 		/// </summary>
 		bool TryCall( string sentence )
 		{
-			foreach( var target in names.Values.Where( v => v != null ).Distinct().ToList() )
+			foreach( var target in names.Values.Where( v => v != null ).ToList() )
 			{
 				foreach( var method in target.GetType().GetMethods() )
 				{
@@ -312,7 +312,7 @@ namespace Produire
 
 		static string Longest( IEnumerable<string> candidates, string text, int at )
 		{
-			return candidates.Where( c => c.Length > 0 && string.CompareOrdinal( text, at, c, 0, c.Length ) == 0 && at + c.Length <= text.Length )
+			return candidates.Where( c => c.Length > 0 && string.CompareOrdinal( text, at, c, 0, c.Length ) == 0 )
 				.OrderByDescending( c => c.Length ).FirstOrDefault();
 		}
 
