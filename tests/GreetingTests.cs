@@ -17,13 +17,11 @@ namespace RdrTests
 		[Fact]
 		public async Task IndexGreetsTheNameItIsGivenAndAnswersWithoutOne()
 		{
-			var named = await ( await site.Send( "index.aspx?name=" + WebUtility.UrlEncode( "花子" ) ) ).Content.ReadAsStringAsync();
+			var named = await site.Text( "index.aspx?name=" + WebUtility.UrlEncode( "花子" ) );
 			Assert.Contains( "こんにちは、花子さん。", named );
 			Assert.Contains( "名前: 花子", named );
 
-			var response = await site.Send( "index.aspx" );
-			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
-			Assert.Contains( "こんにちは、さん。", await response.Content.ReadAsStringAsync() );
+			Assert.Contains( "こんにちは、さん。", await site.Text( "index.aspx" ) );
 		}
 	}
 }

@@ -19,18 +19,18 @@ namespace RdrTests
 		[Fact]
 		public async Task ArgumentsComeFromTheQueryThenTheBodyElseNothing()
 		{
-			var both = await Request( "request.aspx?k=query&a=1", "k=body&z=2" );
+			var both = await site.Text( "request.aspx?k=query&a=1", "k=body&z=2" );
 			Assert.Equal( "query", Site.Value( both, "引数k" ) );
 			Assert.Equal( "k,z,a", Site.Value( both, "引数一覧" ) );
 
-			Assert.Equal( "body", Site.Value( await Request( "request.aspx", "k=body" ), "引数k" ) );
-			Assert.Equal( "", Site.Value( await Request( "request.aspx?a=1" ), "引数k" ) );
+			Assert.Equal( "body", Site.Value( await site.Text( "request.aspx", "k=body" ), "引数k" ) );
+			Assert.Equal( "", Site.Value( await site.Text( "request.aspx?a=1" ), "引数k" ) );
 		}
 
 		[Fact]
 		public async Task HeadersAreReadByNameAndListed()
 		{
-			var page = await Request( "request.aspx", headers: new[] { "X-Note", "sent note" } );
+			var page = await site.Text( "request.aspx", headers: new[] { "X-Note", "sent note" } );
 			Assert.Equal( "sent note", Site.Value( page, "ヘッダX-Note" ) );
 			Assert.Contains( "X-Note", Site.Value( page, "ヘッダ一覧" ).Split( ',' ) );
 		}
@@ -38,11 +38,11 @@ namespace RdrTests
 		[Fact]
 		public async Task CookiesAreReadByNameAndListedAndAMissingOneIsNothing()
 		{
-			var page = await Request( "request.aspx", cookies: new[] { new Cookie( "k", "sent" ), new Cookie( "other", "o" ) } );
+			var page = await site.Text( "request.aspx", cookies: site.Cookies( new Cookie( "k", "sent" ), new Cookie( "other", "o" ) ) );
 			Assert.Equal( "sent", Site.Value( page, "クッキーk" ) );
 			Assert.Equal( new[] { "k", "other" }, Site.Value( page, "クッキー一覧" ).Split( ',' ).OrderBy( n => n ) );
 
-			var none = await Request( "request.aspx" );
+			var none = await site.Text( "request.aspx" );
 			Assert.Equal( "", Site.Value( none, "クッキーk" ) );
 			Assert.Equal( "", Site.Value( none, "クッキー一覧" ) );
 		}
@@ -50,7 +50,7 @@ namespace RdrTests
 		[Fact]
 		public async Task RequestDetailsComeFromWhatWasSent()
 		{
-			var page = await Request( "request.aspx?x=1", "a=b", new[] { "Referer", "http://example.test/from", "User-Agent", "rdr-test" }, charset: "shift_jis" );
+			var page = await site.Text( "request.aspx?x=1", "a=b", new[] { "Referer", "http://example.test/from", "User-Agent", "rdr-test" }, charset: "shift_jis" );
 			Assert.Equal( "http://example.test/from", Site.Value( page, "参照元" ) );
 			Assert.Equal( "rdr-test", Site.Value( page, "ユーザエージェント" ) );
 			Assert.Equal( "127.0.0.1", Site.Value( page, "IPアドレス" ) );
@@ -59,16 +59,9 @@ namespace RdrTests
 			Assert.Equal( "POST", Site.Value( page, "HTTPメソッド" ) );
 			Assert.Equal( "shift_jis", Site.Value( page, "エンコード" ) );
 
-			var plain = await Request( "request.aspx" );
+			var plain = await site.Text( "request.aspx" );
 			Assert.Equal( "", Site.Value( plain, "参照元" ) );
 			Assert.Equal( "GET", Site.Value( plain, "HTTPメソッド" ) );
-		}
-
-		async Task<string> Request( string path, string body = null, string[] headers = null, Cookie[] cookies = null, string charset = "utf-8" )
-		{
-			var response = await site.Send( path, body, headers, site.Cookies( cookies ?? new Cookie[0] ), charset );
-			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
-			return await response.Content.ReadAsStringAsync();
 		}
 	}
 }

@@ -20,8 +20,8 @@ namespace RdrTests
 		[Fact]
 		public async Task TextAndNumberAreReadOnTheNextRequest()
 		{
-			await Page( "session-set.aspx?text=kept" );
-			var stored = await Page( "session-get.aspx" );
+			await site.Text( "session-set.aspx?text=kept", cookies: jar );
+			var stored = await site.Text( "session-get.aspx", cookies: jar );
 			Assert.Equal( "kept", Site.Value( stored, "text" ) );
 			Assert.Equal( "2027", Site.Value( stored, "number" ) );
 		}
@@ -29,8 +29,8 @@ namespace RdrTests
 		[Fact]
 		public async Task AScriptObjectIsRebuiltWithItsField()
 		{
-			await Page( "session-set.aspx?name=" + WebUtility.UrlEncode( "太郎" ) );
-			Assert.Equal( "太郎", Site.Value( await Page( "session-get.aspx" ), "person" ) );
+			await site.Text( "session-set.aspx?name=" + WebUtility.UrlEncode( "太郎" ), cookies: jar );
+			Assert.Equal( "太郎", Site.Value( await site.Text( "session-get.aspx", cookies: jar ), "person" ) );
 		}
 
 		[Fact]
@@ -46,18 +46,11 @@ namespace RdrTests
 		{
 			foreach( var clear in new[] { "session-clear.aspx", "session-erase.aspx" } )
 			{
-				await Page( "session-set.aspx?text=kept&name=n" );
-				await Page( clear );
-				var cleared = await Page( "session-get.aspx" );
+				await site.Text( "session-set.aspx?text=kept&name=n", cookies: jar );
+				await site.Text( clear, cookies: jar );
+				var cleared = await site.Text( "session-get.aspx", cookies: jar );
 				Assert.Equal( new[] { "", "", "" }, new[] { "text", "number", "person" }.Select( name => Site.Value( cleared, name ) ) );
 			}
-		}
-
-		async Task<string> Page( string path )
-		{
-			var response = await site.Send( path, cookies: jar );
-			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
-			return await response.Content.ReadAsStringAsync();
 		}
 	}
 }

@@ -59,6 +59,14 @@ namespace RdrTests
 			return new HttpClient( handler ) { Timeout = TimeSpan.FromMinutes( 3 ) }.SendAsync( request );
 		}
 
+		/// <summary>What Send answers, once it has answered 200.</summary>
+		public async Task<string> Text( string path, string body = null, string[] headers = null, CookieContainer cookies = null, string charset = "utf-8" )
+		{
+			var response = await Send( path, body, headers, cookies, charset );
+			Assert.Equal( HttpStatusCode.OK, response.StatusCode );
+			return await response.Content.ReadAsStringAsync();
+		}
+
 		public CookieContainer Cookies( params Cookie[] cookies )
 		{
 			var jar = new CookieContainer();
