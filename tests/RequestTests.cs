@@ -40,6 +40,7 @@ namespace RdrTests
 		{
 			var page = await site.Text( "request.aspx", cookies: site.Cookies( new Cookie( "k", "sent" ), new Cookie( "other", "o" ) ) );
 			Assert.Equal( "sent", Site.Value( page, "クッキーk" ) );
+			Assert.StartsWith( "/,False,False,,", Site.Value( page, "クッキーkのパス,セキュア状態,HTTPのみ,アドレス,有効期限" ) );
 			Assert.Equal( new[] { "k", "other" }, Site.Value( page, "クッキー一覧" ).Split( ',' ).OrderBy( n => n ) );
 
 			var none = await site.Text( "request.aspx" );
