@@ -48,6 +48,7 @@ namespace RdrTests
 			twice.Statements.Add( new CodeMethodReturnStatement( new CodeBinaryOperatorExpression(
 				new CodeArgumentReferenceExpression( "x" ), CodeBinaryOperatorType.Multiply, new CodePrimitiveExpression( 2 ) ) ) );
 			type.Members.Add( twice );
+			type.Members.Add( new CodeTypeDelegate( "Step" ) );
 			var space = new CodeNamespace( "Sample" );
 			space.Types.Add( type );
 			var unit = new CodeCompileUnit();

@@ -274,7 +274,9 @@ namespace Produire.CodeDom
 			GenerateCommentStatements(e.Comments);
 			GenerateTypeStart(e);
 			codeCount=0;
-			iOutput.WriteLine("protected Produire.PInteractive ri;");
+			if (!iCurrentType.IsDelegate) {
+				iOutput.WriteLine("protected Produire.PInteractive ri;");
+			}
 			GenerateFields(e);
 			GenerateSnippetMembers(e);
 			GenerateTypeConstructors(e);
@@ -429,6 +431,7 @@ namespace Produire.CodeDom
 					GenerateType((CodeTypeDeclaration)en.Current);
 				}
 			}
+			iCurrentType.Value = e;
 		}
 		void GenerateProperties(CodeTypeDeclaration e) {
 			IEnumerator en=e.Members.GetEnumerator();
