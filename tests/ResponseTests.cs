@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -49,7 +50,8 @@ namespace RdrTests
 			var cookies = response.Headers.GetValues( "Set-Cookie" ).ToList();
 			Assert.Contains( "set=val; path=/", cookies );
 			Assert.Contains( "old=x-changed; path=/changed; HttpOnly", cookies );
-			Assert.Contains( "gone=; path=/", cookies );
+			var gone = cookies.Single( c => c.StartsWith( "gone=; path=/; expires=" ) );
+			Assert.True( DateTime.Parse( gone.Substring( "gone=; path=/; expires=".Length ) ) < DateTime.Now );
 		}
 
 		[Fact]

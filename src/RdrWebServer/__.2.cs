@@ -100,9 +100,9 @@ namespace RdrWebServer
 			var cookie = response.Cookies[クッキー名];
 			if( cookie != null )
 			{
-				// Only the value is emptied. The expiry and other cookie settings are left
-				// unchanged.
+				// The value is emptied and the expiry set in the past, so the browser drops it.
 				cookie.Value = "";
+				cookie.Expires = DateTime.Now.AddDays( -1 );
 			}	
 		}
 
