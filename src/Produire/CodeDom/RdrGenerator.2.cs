@@ -110,6 +110,9 @@ namespace Produire.CodeDom
 					case '\u2029':
 						b.Append("\u2029//");
 						break;
+					case '\u0085':
+						b.Append("\u0085//");
+						break;
 					            
 					case '\0':
 						break;
