@@ -107,9 +107,9 @@ namespace RdrWebServer
 		}
 
 		[補語( "セッション項目へ" ), 手順( "設定" ), 自分( "として" )]
-		public void セッション項目へ設定( [というAttribute]string クッキー名, [をAttribute]object 値 )
+		public void セッション項目へ設定( [というAttribute]string 項目名, [をAttribute]object 値 )
 		{
-			session.SetValue( クッキー名, 値 );
+			session.SetValue( 項目名, 値 );
 		}
 
 		[自分( "として" ), 手順( "クリア", "すべて消す" ), 補語( "セッション項目を" )]
